@@ -1,7 +1,5 @@
 using Pr0fileEditorForms;
-using ProFlightCombat.Rhino;
 using Saitek;
-using Saitek.CommandLineEvents;
 using Saitek.CustomArgs;
 using Saitek.CustomButton;
 using Saitek.DeviceSeeds;
@@ -11,7 +9,6 @@ using Saitek.Helpers;
 using Saitek.Interfaces;
 using Saitek.ProfileEditorControl;
 using Saitek.ProfileEvents;
-using Saitek.STModifierKeys;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,10 +48,10 @@ namespace X_55_Rhino
     private TabItem m_settingsTab;
     private TabItem m_supportTab;
 
-    private global::ProFlightCombat.Rhino.Pages.HomePage m_homePage;
-    private global::ProFlightCombat.Rhino.Pages.ProgrammingPage m_programmingPage;
+    private HomePage m_homePage;
+    private ProgrammingPage m_programmingPage;
     private SettingsPage m_settingsPage;
-    private global::ProFlightCombat.Rhino.Pages.SupportPage m_supportPage;
+    private SupportPage m_supportPage;
     
     /// <summary>
     /// Points the profile editor at this controller's profile folder. Then it loads the embedded
@@ -180,12 +177,12 @@ namespace X_55_Rhino
       appView.SetTheme(new Uri("pack://application:,,,/ProFlightCombat;Component/Styles/Themes/OrangeTheme.xaml"));
 
       m_homeTab = appView.AddPage(0);
-      m_homePage = new ProFlightCombat.Rhino.Pages.HomePage();
+      m_homePage = new HomePage();
       m_homePage.ApplyTemplateFile(new Uri(X55ThemeXaml));
       m_homeTab.Content = m_homePage;
 
       m_programmingTab = appView.AddPage(1);
-      m_programmingPage = new ProFlightCombat.Rhino.Pages.ProgrammingPage();
+      m_programmingPage = new ProgrammingPage();
       m_programmingPage.ApplyTemplateFile(new Uri(X55ThemeXaml));      
       appView.ProfileEditor = m_programmingPage.GetHost();
       // These aliases must match the case labels in Views(skinId), or the programming page and the
@@ -200,7 +197,7 @@ namespace X_55_Rhino
       m_settingsTab.Content = m_settingsPage;
 
       m_supportTab = appView.AddPage(3);
-      m_supportPage = new global::ProFlightCombat.Rhino.Pages.SupportPage();
+      m_supportPage = new SupportPage();
       m_supportPage.ApplyTemplateFile(new Uri(X55ThemeXaml));
       m_supportPage.DeviceName = "x55-rhino/";
       m_supportTab.Content = m_supportPage;

@@ -7,7 +7,7 @@ using Windows = System.Windows;
 
 namespace X_55_Rhino
 {
-    public partial class HomePage : UserControl
+    public partial class HomePage : UserControl, SHDocVw.DWebBrowserEvents2
     {
         #region Constants
         /// <summary>
@@ -20,7 +20,8 @@ namespace X_55_Rhino
         #region Members
         bool s_internetConnectionValid = false;
         bool m_languageSelectionDisplayed = false;
-        Zalvazo.Helpers.Threading m_threadHelper = new Zalvazo.Helpers.Threading();
+        Saitek.Helpers.Threading m_threadHelper = new Saitek.Helpers.Threading();
+        System.Windows.Forms.AxHost.ConnectionPointCookie m_newWindowCookie;
         #endregion
 
         #region Constructors
@@ -30,6 +31,7 @@ namespace X_55_Rhino
             // The connection starts as invalid, so the feed stays hidden until a poll finds the
             // internet.
             UpdateFacebookVisibility();
+            new Thread(Thread_PollForInternetAvailability).Start();
         }
         #endregion
 
@@ -49,6 +51,9 @@ namespace X_55_Rhino
                     if (value)
                     {
                         w_facebookWebBrowser.Navigate(new Uri(FACEBOOK_URL, UriKind.Absolute));
+                        // The browser's ActiveX instance exists from the first Navigate on.
+                        if (m_newWindowCookie == null)
+                            m_newWindowCookie = new System.Windows.Forms.AxHost.ConnectionPointCookie(w_facebookWebBrowser.ActiveXInstance, this, typeof(SHDocVw.DWebBrowserEvents2));
                     }
                     s_internetConnectionValid = value;
                     UpdateFacebookVisibility();
@@ -96,7 +101,7 @@ namespace X_55_Rhino
 
         void UpdateInternetAvailability()
         {
-            InternetConnectionValid = Zalvazo.Internet.Connection.IsInternetConnected();
+            InternetConnectionValid = Saitek.Internet.Connection.IsInternetConnected();
         }
         #endregion
 
@@ -110,7 +115,7 @@ namespace X_55_Rhino
             {
                 // The setter touches controls, so it is not called directly from this polling
                 // thread.
-                m_threadHelper.MakeThreadSafe(new Zalvazo.Helpers.Threading.ThreadSafeDelegateNoArgs(UpdateInternetAvailability));
+                m_threadHelper.MakeThreadSafe(new Saitek.Helpers.Threading.ThreadSafeDelegateNoArgs(UpdateInternetAvailability));
                 Thread.Sleep(THREAD_SLEEP_TIME);
             }
         }
@@ -155,6 +160,11 @@ namespace X_55_Rhino
             {
                 LaunchUrl(uri.AbsoluteUri);
             }
+        }
+
+        void SHDocVw.DWebBrowserEvents2.NewWindow3(ref object ptrDisp, ref bool cancel, uint flags, string bstrUrlContext, string bstrUrl)
+        {
+            Event_FacebookWebBrowser_NewWindow(ref ptrDisp, ref cancel, flags, bstrUrlContext, bstrUrl);
         }
         #endregion
     }

@@ -12,7 +12,6 @@ using Saitek.ProfileEditorControl;
 using Saitek.DeviceSeeds;
 using Saitek.Interfaces;
 using Saitek.Helpers;
-using ProFlightCombat.Rhino.Pages;
 
 using Pr0fileEditorForms;
 

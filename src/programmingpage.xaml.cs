@@ -4,18 +4,17 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
 using Pr0fileEditorForms;
-using ProfileDoc;
 
 namespace X_55_Rhino
 {
     public partial class ProgrammingPage : UserControl
     {
         /// <summary>
-        /// Fixed identifiers, one per device button, handed to the shared seed instance when that
-        /// device is chosen.
+        /// Identifiers, one per device button, that Controller sets; handed to the shared seed
+        /// instance when that device is chosen.
         /// </summary>
-        static readonly Guid StickBalias = new Guid("CE42E445-968C-4A74-BC30-1B3A6B461AE5");
-        static readonly Guid ThrottleBalias = new Guid("8CC2AA25-2B7A-47B9-A9FE-78C1E06E6904");
+        public Guid StickBalias { get; set; } = new Guid("CE42E445-968C-4A74-BC30-1B3A6B461AE5");
+        public Guid ThrottleBalias { get; set; } = new Guid("8CC2AA25-2B7A-47B9-A9FE-78C1E06E6904");
 
         public ProgrammingPage()
         {
@@ -28,6 +27,14 @@ namespace X_55_Rhino
 
         public void Uninitialize()
         {
+        }
+
+        /// <summary>
+        /// The host that shows the host's profile editor; the picker and it take turns.
+        /// </summary>
+        public System.Windows.Forms.Integration.WindowsFormsHost GetHost()
+        {
+            return w_windowsFormsHost;
         }
 
         public void ApplyLocalizationStrings()

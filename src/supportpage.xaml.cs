@@ -24,6 +24,8 @@ namespace X_55_Rhino
             set { w_drvierVersionLabel.Content = value; }
         }
 
+        public string DeviceName { get; set; }
+
         /// <summary>
         /// Headings and buttons are upper-cased using the current culture. The three labels above
         /// the image buttons keep the localized text as is.

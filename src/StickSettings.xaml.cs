@@ -1,0 +1,45 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using Pr0fileEditorForms;
+
+namespace X_55_Rhino
+{
+    /// <summary>
+    /// The stick's panel, shown on the settings page in place of the device picker: a title and a
+    /// back button.
+    /// </summary>
+    public partial class StickSettings : UserControl
+    {
+        /// <summary>
+        /// Raised by the back button; the settings page's storyboards listen to it.
+        /// </summary>
+        public static readonly RoutedEvent BackClickedEvent = EventManager.RegisterRoutedEvent("BackClicked", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(StickSettings));
+        public event RoutedEventHandler BackClicked
+        {
+            add { AddHandler(BackClickedEvent, value); }
+            remove { RemoveHandler(BackClickedEvent, value); }
+        }
+
+        /// <summary>
+        /// The stick that the settings page selected, or null while there is none.
+        /// </summary>
+        public X55RhinoDevice Device { get; set; }
+
+        public StickSettings()
+        {
+            this.InitializeComponent();
+        }
+
+        public void ApplyLocalizationStrings()
+        {
+            w_title.Content = Localize.Stick.ToUpper() + " //";
+            w_backButton.Content = Localize.Back.ToUpper();
+        }
+
+        private void Event_BackButton_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseEvent(new RoutedEventArgs(BackClickedEvent));
+        }
+    }
+}
