@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -42,6 +43,7 @@ namespace X_55_Rhino
     private CustomButton m_backButton;
 
     private System.Drawing.Text.PrivateFontCollection m_fonts;
+    private GCHandle m_fontData;
 
     private TabItem m_homeTab;
     private TabItem m_programmingTab;
@@ -63,13 +65,10 @@ namespace X_55_Rhino
 
       m_fonts = new System.Drawing.Text.PrivateFontCollection();
 
-      // AddMemoryFont takes a raw pointer, so the resource byte array is pinned to keep the GC
-      // from moving it during the call.
-      unsafe
-      {
-        fixed (byte* ptr = Properties.Resources.unvr57w)
-          m_fonts.AddMemoryFont(new IntPtr((void*)ptr), Properties.Resources.unvr57w.Length);
-      }
+      // AddMemoryFont takes a raw pointer that GDI+ keeps using while the collection lives, so the
+      // resource byte array stays pinned for as long as the controller holds m_fonts.
+      m_fontData = GCHandle.Alloc(Properties.Resources.unvr57w, GCHandleType.Pinned);
+      m_fonts.AddMemoryFont(m_fontData.AddrOfPinnedObject(), Properties.Resources.unvr57w.Length);
 
       m_backButton = new CustomButton();
       m_backButton.Click += Event_BackButton_Click;

@@ -315,9 +315,11 @@ public partial class SettingsPage : UserControl
     {
     }
 
-    // The slider shows the brightness of the first device in the list.
-    if (m_rhinoDevices.Count > 0)
-      w_ledBrightnessSlider.Value = m_rhinoDevices[0].Brightness;
+    // The slider shows the brightness of the first complete device of the group, or of the first
+    // complete device while no group is set, since UpdateSelectedDevices then takes its group.
+    X55RhinoDevice shownDevice = m_rhinoDevices.Find(d => d.IsComplete && (m_groupId == Guid.Empty || d.GroupId == m_groupId));
+    if (shownDevice != null)
+      w_ledBrightnessSlider.Value = shownDevice.Brightness;
     UpdateSelectedDevices();
   }
 
@@ -430,10 +432,10 @@ public partial class SettingsPage : UserControl
       if (rhinoDevice.Control != null)
       {
         if (m_groupId != rhinoDevice.GroupId)
-          break;
+          continue;
 
-        // The command goes through the first device that has a control interface. The slider range
-        // is 0 to 100, so the byte cast keeps the value.
+        // The command goes through the first device of the group that has a control interface. The
+        // slider range is 0 to 100, so the byte cast keeps the value.
         GroupedDevice.SendGroupCommand(
           rhinoDevice.Control,
           GroupedDevice.Instruction.COMMAND,

@@ -18,20 +18,20 @@ namespace X55Rhino.Tests
         [Fact]
         public void PlugInHoldsWhatItsJobsName()
         {
-            // The font, pinned and loaded as Controller loads it.
+            // The font, pinned and loaded as Controller loads it, and kept pinned while the collection lives.
             byte[] font = Resources.unvr57w;
-            using (PrivateFontCollection fonts = new PrivateFontCollection())
+            GCHandle pinned = GCHandle.Alloc(font, GCHandleType.Pinned);
+            try
             {
-                GCHandle pinned = GCHandle.Alloc(font, GCHandleType.Pinned);
-                try
+                using (PrivateFontCollection fonts = new PrivateFontCollection())
                 {
                     fonts.AddMemoryFont(pinned.AddrOfPinnedObject(), font.Length);
+                    Assert.Single(fonts.Families);
                 }
-                finally
-                {
-                    pinned.Free();
-                }
-                Assert.Single(fonts.Families);
+            }
+            finally
+            {
+                pinned.Free();
             }
 
             foreach (Bitmap image in new[] { Resources.ButtonNormal, Resources.ButtonMouseOver, Resources.ButtonHighlight })
