@@ -1,4 +1,4 @@
-using Pr0fileEditorForms;
+using ProfileEditorForms;
 using Saitek;
 using Saitek.CustomArgs;
 using Saitek.CustomButton;

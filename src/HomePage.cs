@@ -67,8 +67,8 @@ namespace X_55_Rhino
         public void ApplyLocalizationStrings()
         {
             w_facebookLabel.Content = "Facebook".ToUpper() + " //";
-            w_titleLabel.Content = Pr0fileEditorForms.Localize.Welcome.ToUpper() + " //";
-            w_footerLabel.Content = Pr0fileEditorForms.Localize.CloserToReality.ToUpper();
+            w_titleLabel.Content = ProfileEditorForms.Localize.Welcome.ToUpper() + " //";
+            w_footerLabel.Content = ProfileEditorForms.Localize.CloserToReality.ToUpper();
             w_languageSelection.ApplyLocalizationStrings();
         }
 
@@ -136,17 +136,17 @@ namespace X_55_Rhino
 
         void Event_Pedals_Clicked(object sender, Windows::RoutedEventArgs e)
         {
-            LaunchUrl(Pr0fileEditorForms.Localize.ZalvazoPedalsInternetShopLink);
+            LaunchUrl(ProfileEditorForms.Localize.ZalvazoPedalsInternetShopLink);
         }
 
         void Event_CombatPilot_Clicked(object sender, Windows::RoutedEventArgs e)
         {
-            LaunchUrl(Pr0fileEditorForms.Localize.ZalvazoFlightSticksInternetShopLink);
+            LaunchUrl(ProfileEditorForms.Localize.ZalvazoFlightSticksInternetShopLink);
         }
 
         void Event_Panels_Clicked(object sender, Windows::RoutedEventArgs e)
         {
-            LaunchUrl(Pr0fileEditorForms.Localize.ZalvazoPanelsInternetShopLink);
+            LaunchUrl(ProfileEditorForms.Localize.ZalvazoPanelsInternetShopLink);
         }
 
         void Event_FacebookWebBrowser_NewWindow(ref object ptrDisp, ref bool cancel, uint flags, string bstrUrlContext, string bstrUrl)

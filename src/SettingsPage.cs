@@ -13,7 +13,7 @@ using Saitek.DeviceSeeds;
 using Saitek.Interfaces;
 using Saitek.Helpers;
 
-using Pr0fileEditorForms;
+using ProfileEditorForms;
 
 namespace X_55_Rhino
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using Pr0fileEditorForms;
+using ProfileEditorForms;
 
 namespace X_55_Rhino
 {

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
-using Pr0fileEditorForms;
+using ProfileEditorForms;
 
 namespace X_55_Rhino
 {

@@ -5,7 +5,7 @@ using System.Windows.Media.Animation;
 
 
 
-using Pr0fileEditorForms;
+using ProfileEditorForms;
 
 namespace X_55_Rhino
 {

@@ -2,7 +2,7 @@
 // and its data folder.
 using System;
 
-namespace Pr0fileEditorForms
+namespace ProfileEditorForms
 {
     public static class Localize
     {
