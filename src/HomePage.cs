@@ -18,7 +18,7 @@ namespace X_55_Rhino
         #endregion
 
         #region Members
-        bool s_internetConnectionValid = false;
+        bool m_internetConnectionValid = false;
         bool m_languageSelectionDisplayed = false;
         Saitek.Helpers.Threading m_threadHelper = new Saitek.Helpers.Threading();
         System.Windows.Forms.AxHost.ConnectionPointCookie m_newWindowCookie;
@@ -40,13 +40,13 @@ namespace X_55_Rhino
         {
             get
             {
-                return s_internetConnectionValid;
+                return m_internetConnectionValid;
             }
             set
             {
                 // Acting only on a change means the feed reloads each time the connection comes
                 // back, not on every poll.
-                if (value != s_internetConnectionValid)
+                if (value != m_internetConnectionValid)
                 {
                     if (value)
                     {
@@ -55,7 +55,7 @@ namespace X_55_Rhino
                         if (m_newWindowCookie == null)
                             m_newWindowCookie = new System.Windows.Forms.AxHost.ConnectionPointCookie(w_facebookWebBrowser.ActiveXInstance, this, typeof(SHDocVw.DWebBrowserEvents2));
                     }
-                    s_internetConnectionValid = value;
+                    m_internetConnectionValid = value;
                     UpdateFacebookVisibility();
                 }
             }

@@ -99,9 +99,9 @@ public partial class SettingsPage : UserControl
   /// </summary>
   private uint GenerateDeviceId(ushort vid, ushort pid)
   {
-    uint collection = vid;
-    collection = (collection << 16) + pid;
-    return collection;
+    uint deviceId = vid;
+    deviceId = (deviceId << 16) + pid;
+    return deviceId;
   }
 
   /// <summary>
@@ -287,15 +287,15 @@ public partial class SettingsPage : UserControl
 
       lock (m_rhinoDevices) // if we find a corresponding one then we've already got it, else add it to the list.
       {
-        foreach (X55RhinoDevice thrustmasterDevice in m_rhinoDevices)
+        foreach (X55RhinoDevice rhinoDevice in m_rhinoDevices)
         {
-          if (thrustmasterDevice.AddControl(device))
+          if (rhinoDevice.AddControl(device))
           {
             foundExistingDevice = true;
             break;
           }
 
-          if (thrustmasterDevice.AddHidReport(device))
+          if (rhinoDevice.AddHidReport(device))
           {
             foundExistingDevice = true;
             break;
