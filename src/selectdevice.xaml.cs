@@ -88,14 +88,12 @@ namespace X_55_Rhino
 
         private void Event_Stick_Click(object sender, RoutedEventArgs e)
         {
-            var uce = new RoutedEventArgs(StickSelectedEvent);
-            RaiseEvent(uce);
+            RaiseEvent(new RoutedEventArgs(StickSelectedEvent));
         }
 
         private void Event_Throttle_Click(object sender, RoutedEventArgs e)
         {
-            var uce = new RoutedEventArgs(ThrottleSelectedEvent);
-            RaiseEvent(uce);
+            RaiseEvent(new RoutedEventArgs(ThrottleSelectedEvent));
         }
 
     }
