@@ -67,8 +67,9 @@ namespace X_55_Rhino
 
       // AddMemoryFont takes a raw pointer that GDI+ keeps using while the collection lives, so the
       // resource byte array stays pinned for as long as the controller holds m_fonts.
-      m_fontData = GCHandle.Alloc(Properties.Resources.unvr57w, GCHandleType.Pinned);
-      m_fonts.AddMemoryFont(m_fontData.AddrOfPinnedObject(), Properties.Resources.unvr57w.Length);
+      byte[] font = Properties.Resources.unvr57w;
+      m_fontData = GCHandle.Alloc(font, GCHandleType.Pinned);
+      m_fonts.AddMemoryFont(m_fontData.AddrOfPinnedObject(), font.Length);
 
       m_backButton = new CustomButton();
       m_backButton.Click += Event_BackButton_Click;
